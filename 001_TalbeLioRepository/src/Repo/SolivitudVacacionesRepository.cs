@@ -1,0 +1,15 @@
+using TalbeLio.Domain.Entity;
+using TalbeLio.Utility.UnitWork;
+
+namespace TalbeLio.Repository.Repo;
+
+/// <summary>
+/// Each instance creates its own TalbeLioDb context, shared with no other repository.
+/// </summary>
+public class SolivitudVacacionesRepository: Repository<SolicitudVacacionesView>, ISolicitudVacacionesRepo
+{
+    public SolivitudVacacionesRepository()
+    {
+        contexto = new TalbeLioDb();
+    }
+}

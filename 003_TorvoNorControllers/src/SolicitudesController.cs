@@ -1,0 +1,75 @@
+using TorvoNor.Models;
+using TalbeLio.Domain.Entity;
+using TalbeLio.Repository.use_case;
+using TalbeLio.Utility.CustomException;
+using System;
+using System.Threading.Tasks;
+using System.Web.Http;
+
+namespace TorvoNor.Controllers
+{
+    [Authorize]
+    [RoutePrefix("api/solicitudes")]
+    public class SolicitudesController : ApiController
+    {
+        public IHttpActionResult Get(int id)
+        {
+            try
+            {
+                Solicitud repo = new Solicitud();
+                return Ok(repo.getByEmpleado(id));
+            }
+            catch (DomainException ex)
+            {
+                return InternalServerError(ex);
+            }
+            catch (Exception ex)
+            {
+
+                return InternalServerError(ex);
+            }
+        }
+
+		/// <summary>
+		/// Retorna la lista de archivos adjuntos cargados en el momento de la solicitud.
+		/// </summary>
+		/// <param name="solicitudId">id de la solicitud </param>
+		[HttpGet]
+		[Route("files")]
+		public IHttpActionResult GetFiles(int solicitudId)
+        {
+            try
+            {
+                Solicitud repo = new Solicitud();
+                return Ok(repo.GetFiles(solicitudId));
+            }
+            catch (DomainException ex)
+            {
+                return InternalServerError(ex);
+            }
+            catch (Exception ex)
+            {
+
+                return InternalServerError(ex);
+            }
+        }
+
+        public async Task<IHttpActionResult> Post([FromBody] SolicitudResquest request)
+        {
+            try
+            {
+                Solicitud repo = new Solicitud();
+                return Ok(await repo.Save(request));
+            }
+            catch (DomainException ex)
+            {
+                return InternalServerError(ex);
+            }
+            catch (Exception ex)
+            {
+
+                return InternalServerError(ex);
+            }
+        }
+    }
+}
