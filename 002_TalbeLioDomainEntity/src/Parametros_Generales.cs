@@ -36,6 +36,7 @@ namespace TalbeLio.Domain.Entity
         public string EmailRRHH_SV { get; set; }
         public string EmailRRHHVacaciones { get; set; }
         public string EmailRRHH { get; set; }
+        public bool? Destinatario_Abierto_En_Cartas_Certificacion_Autogeneradas { get; set; }
 
     }
 }

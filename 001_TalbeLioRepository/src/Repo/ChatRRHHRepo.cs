@@ -1,6 +1,5 @@
 using TalbeLio.Domain.Entity;
 using TalbeLio.Repository.Repo.domain;
-using TalbeLio.Utility.key;
 using TalbeLio.Utility.UnitWork;
 using System.Security.Cryptography;
 

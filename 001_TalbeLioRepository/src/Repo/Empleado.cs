@@ -1,7 +1,5 @@
 using TalbeLio.Domain.Entity;
-using TalbeLio.Repository.use_case.pago;
 using TalbeLio.Utility.CustomException;
-using TalbeLio.Utility.Validate;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

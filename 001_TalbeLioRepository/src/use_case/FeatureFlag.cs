@@ -135,5 +135,20 @@ namespace TalbeLio.Repository.use_case
         {
             return this.IsFeatureEnable(32);
         }
+
+        /// <summary>
+        /// Feature_Flag ids that EmpleadoAuth checks at sign-in, here and in DeviceFeatures.
+        /// </summary>
+        public enum SsoFeatures
+        {
+            LoginSSO = 33
+        }
+
+        public enum DeviceFeatures
+        {
+            DeviceControl = 34,
+            DeviceLimitMessage = 35,
+            EmployeePhotos = 36
+        }
     }
 }

@@ -383,7 +383,7 @@ namespace TalbeLio.Repository.use_case
             {
                 var configHelper = new ConfiguracionNotificaionHelper(companyId);
                 var notificacionTipo = configHelper.GetNotificacionTipo();
-                if(notificacionTipo == NotificacionTipo.NINGUNA)
+                if(notificacionTipo == NotificacionTipo.None)
                 {
                     return;
                 }
@@ -402,16 +402,16 @@ namespace TalbeLio.Repository.use_case
                 Employee empleado = new Empleado().getById(
                     companyId,
                     solicitud.EmpleadoId.GetValueOrDefault(),
-                    includeRelation: false,
-                    useCompanyField: useCompanyField,
-                    isCompanyInternalValue: true);
+                    inclirMensajes: false,
+                    statusValid: useCompanyField,
+                    emailValid: true);
 
                 Employee supervisor = new Empleado().getById(
                     companyId,
                     supervisorId,
-                    includeRelation: false,
-                    useCompanyField: useCompanyField,
-                    isCompanyInternalValue: true);
+                    inclirMensajes: false,
+                    statusValid: useCompanyField,
+                    emailValid: true);
 
                 var emailNotification = new EmailMessages(
                     configHelper.GetConfig,

@@ -2,8 +2,6 @@ using TalbeLio.Utility.Log;
 using TalbeLio.Domain.Entity;
 using TalbeLio.Repository.Repo;
 using TalbeLio.Utility.CustomException;
-using TalbeLio.Utility.Google;
-using TalbeLio.Utility.Http;
 using TalbeLio.Utility.File;
 
 namespace TalbeLio.Repository.use_case

@@ -19,7 +19,7 @@ namespace TalbeLio.Repository.use_case.Notification.FCM
     {
         private static readonly HttpClient httpClient = new HttpClient();
         // URL de tu proyecto Firebase
-        private const string FcmEndpoint = "https://fcm.googleapis.com/v1/projects/your-firebase-project-id/messages:send";
+        private static readonly string FcmEndpoint = System.Configuration.ConfigurationManager.AppSettings["FcmEndpoint"] ?? "https://fcm.googleapis.com/v1/projects/your-firebase-project-id/messages:send";
 
         public static async Task<bool> Send(NotificationRequest notification)
         {

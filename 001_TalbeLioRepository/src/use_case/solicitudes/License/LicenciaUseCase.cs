@@ -400,8 +400,8 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                 }
 
                 bool details = true;
-                var empleado = new Empleado().getById(companyId, (int)view.EmpleadoId, false, details);
-                var supervisor = new Empleado().getById(companyId, supervisorId, false, details);
+                var empleado = new Empleado().getById(companyId, (int)view.EmpleadoId, false, details, true);
+                var supervisor = new Empleado().getById(companyId, supervisorId, false, details, true);
 
                 EmailMessages messages = new EmailMessages(config.GetConfig, parametros);
                 switch (tipoSolicitud)

@@ -1,0 +1,12 @@
+using TalbeLio.Domain.Entity;
+using TalbeLio.Utility.UnitWork.Contract;
+
+namespace TalbeLio.Repository.Repo.domain
+{
+    /// <summary>
+    /// Repository contract over Parametros_Generales.
+    /// </summary>
+    public interface IParametrosPosicionRepo : IRepository<Parametros_Generales>
+    {
+    }
+}

@@ -1,0 +1,77 @@
+using Microsoft.IdentityModel.Tokens;
+using Newtonsoft.Json;
+using TalbeLio.Domain.Entity;
+using TalbeLio.Repository.use_case;
+using System;
+using System.Configuration;
+using System.IdentityModel.Tokens.Jwt;
+using System.Net;
+using System.Net.Http;
+using System.Security.Claims;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Web;
+using System.Web.Http;
+
+namespace TorvoNor
+{
+    /// <summary>
+    /// POST /token signs an employee in through EmpleadoAuth and answers a signed bearer token with
+    /// the claims user and companyId; every other request with a valid token gets its principal.
+    /// </summary>
+    public class TokenAuthHandler : DelegatingHandler
+    {
+        private static SymmetricSecurityKey Key => new SymmetricSecurityKey(Encoding.UTF8.GetBytes(ConfigurationManager.AppSettings["TokenSigningKey"]));
+
+        protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+        {
+            if (request.Method == HttpMethod.Post && request.RequestUri.AbsolutePath.TrimEnd('/').EndsWith("/token", StringComparison.OrdinalIgnoreCase))
+            {
+                return await SignIn(request);
+            }
+
+            var authorization = request.Headers.Authorization;
+            if (authorization != null && authorization.Scheme == "Bearer")
+            {
+                try
+                {
+                    var validation = new TokenValidationParameters { ValidateIssuer = false, ValidateAudience = false, IssuerSigningKey = Key };
+                    var principal = new JwtSecurityTokenHandler { MapInboundClaims = false }.ValidateToken(authorization.Parameter, validation, out _);
+                    request.GetRequestContext().Principal = principal;
+                    Thread.CurrentPrincipal = principal;
+                    if (HttpContext.Current != null) { HttpContext.Current.User = principal; }
+                }
+                catch (Exception)
+                {
+                    // An invalid token leaves the request anonymous, so [Authorize] answers 401.
+                }
+            }
+            return await base.SendAsync(request, cancellationToken);
+        }
+
+        private static async Task<HttpResponseMessage> SignIn(HttpRequestMessage request)
+        {
+            var authRequest = JsonConvert.DeserializeObject<AuthEmployeeRequest>(await request.Content.ReadAsStringAsync()) ?? new AuthEmployeeRequest();
+            authRequest.RequirePasswordValidation = true;
+            var response = new EmpleadoAuth().Auth(authRequest);
+            if (!response.isValid)
+            {
+                return request.CreateResponse(HttpStatusCode.BadRequest, new { error = response.message, validation = response });
+            }
+
+            var identity = new ClaimsIdentity(new[]
+            {
+                new Claim("user", response.empleadoId.ToString()),
+                new Claim("companyId", authRequest.EmpresaId.ToString())
+            });
+            var token = new JwtSecurityTokenHandler().CreateEncodedJwt(new SecurityTokenDescriptor
+            {
+                Subject = identity,
+                Expires = DateTime.UtcNow.AddDays(1),
+                SigningCredentials = new SigningCredentials(Key, SecurityAlgorithms.HmacSha256)
+            });
+            return request.CreateResponse(HttpStatusCode.OK, new { access_token = token, token_type = "bearer", validation = response });
+        }
+    }
+}
