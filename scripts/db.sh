@@ -11,12 +11,12 @@ BIN=/usr/lib/postgresql/15/bin
 DB=talbelio
 RUN="$REPO/.run"
 mkdir -p "$RUN"
+as_pg() { (cd / && runuser -u postgres -- "$@"); }
 # The postgres user must reach its folders; where it cannot reach the repo, they go to /tmp.
-runuser -u postgres -- test -x "$RUN" || RUN="/tmp/talbelio-pg-$PGPORT"
+as_pg test -x "$RUN" || RUN="/tmp/talbelio-pg-$PGPORT"
 DATA="$RUN/pgdata"
 SOCK="$RUN/pgsock"
 
-as_pg() { runuser -u postgres -- "$@"; }
 sql() { PGOPTIONS="-c client_min_messages=warning" "$BIN/psql" -h 127.0.0.1 -U postgres -X -q -A -t -v ON_ERROR_STOP=1 "$@"; }
 
 create_db() {

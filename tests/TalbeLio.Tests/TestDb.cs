@@ -1,4 +1,6 @@
 using Npgsql;
+using System.Configuration;
+using System.Reflection;
 
 namespace TalbeLio.Tests
 {
@@ -7,6 +9,20 @@ namespace TalbeLio.Tests
     /// </summary>
     public static class TestDb
     {
+        /// <summary>
+        /// Under Mono, System.Web's HttpRuntime puts its own configuration in place of the test
+        /// assembly's at first touch (Entity Framework touches it once Web API has loaded
+        /// System.Web); the test's own configuration is put back.
+        /// </summary>
+        static TestDb()
+        {
+            var field = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            string unused = ConfigurationManager.AppSettings["TokenSigningKey"];
+            var own = field.GetValue(null);
+            unused = System.Web.HttpRuntime.AppDomainAppVirtualPath;
+            field.SetValue(null, own);
+        }
+
         public const string Connection = "Host=127.0.0.1;Port=55432;Database=talbelio;Username=postgres;SearchPath=dbo,public";
 
         /// <summary>

@@ -11,7 +11,6 @@ using System.Security.Claims;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Web;
 using System.Web.Http;
 
 namespace TorvoNor
@@ -40,7 +39,6 @@ namespace TorvoNor
                     var principal = new JwtSecurityTokenHandler { MapInboundClaims = false }.ValidateToken(authorization.Parameter, validation, out _);
                     request.GetRequestContext().Principal = principal;
                     Thread.CurrentPrincipal = principal;
-                    if (HttpContext.Current != null) { HttpContext.Current.User = principal; }
                 }
                 catch (Exception)
                 {
