@@ -13,6 +13,9 @@ namespace TorvoNor
 
             config.MapHttpAttributeRoutes();
 
+            // Only brings POST /token into Web API, where TokenAuthHandler answers it.
+            config.Routes.MapHttpRoute(name: "Token", routeTemplate: "token");
+
             config.Routes.MapHttpRoute(
                 name: "DefaultApi",
                 routeTemplate: "api/{controller}/{id}",
