@@ -157,7 +157,7 @@ namespace TalbeLio.Repository.use_case
 
 
                 
-                TorvoNor.Models.NotificationRequest pushMessage = null;
+                TorvoNor.Models.NotificationRequest pushMessage = solicitudes.notificaciones.PushMessages.VariosSolicitud(companyId, solicitudId, supervisor, solicitante);
 
                 bool flujoAprobacion = false;
                 using (TipoSolicitudRepo sr = new TipoSolicitudRepo())

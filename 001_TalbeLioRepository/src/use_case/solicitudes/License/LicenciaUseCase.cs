@@ -409,15 +409,15 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                     case TipoSolicitudEnum.LicenciaSolicitud:
                         if (parametros.EnviarEmail)
                         {
-                            email = messages.LicenciaSolicitud(view, empleado, supervisor);
+                            email = messages.LicenciaSolicitud(view, supervisor, empleado);
                         }
-                        req = PushMessages.LicenciaSolicitud(companyId, solicitudId, empleado, supervisor, parametros);
+                        req = PushMessages.LicenciaSolicitud(companyId, solicitudId, supervisor, empleado, parametros);
                         break;
 
                     case TipoSolicitudEnum.LicenciaAprobacion:
                         if (parametros.EnviarEmail)
                         {
-                            email = messages.LicenciaAprobacion(view, empleado, supervisor);
+                            email = messages.LicenciaAprobacion(view, supervisor, empleado);
                         }
                         req = PushMessages.LicenciaAprobacion(companyId, solicitudId, empleado);
                         break;
@@ -425,7 +425,7 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                     case TipoSolicitudEnum.LicenciaAnulacion:
                         if (parametros.EnviarEmail)
                         {
-                            email = messages.LicenciaAnulacion(view, empleado, supervisor);
+                            email = messages.LicenciaAnulacion(view, supervisor, empleado);
                         }
                         req = PushMessages.LicenciaAnulacion(companyId, solicitudId, empleado);
                         break;
