@@ -94,7 +94,7 @@ namespace TalbeLio.Repository.use_case
                     return false;
                 }
 
-                if (new FeatureFlag().HasFeatureSolicitudePermisoImage() && request.attachedImages != null && request.attachedImages.Count > 0)
+                if (new FeatureFlag().HasFeatureSolicitudeVariasImage() && request.attachedImages != null && request.attachedImages.Count > 0)
                 {
 
                     using (SolicitudeVariasDocRepo sv = new SolicitudeVariasDocRepo())
