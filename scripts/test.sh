@@ -5,7 +5,8 @@ REPO=$(cd "$(dirname "$0")/.." && pwd)
 mkdir -p "$REPO/.run"
 "$REPO/scripts/db.sh" reset
 dotnet build "$REPO/tests/TalbeLio.Tests/TalbeLio.Tests.csproj" -nologo -v q
-RUNNER=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+PACKAGES=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
+RUNNER="$PACKAGES/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 cd "$REPO/tests/TalbeLio.Tests/bin/Debug/net48"
 set +e
 MONO_IOMAP=all mono "$RUNNER" TalbeLio.Tests.dll -parallel none | tee "$REPO/.run/test.log"
