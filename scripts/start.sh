@@ -27,7 +27,6 @@ cat > "$SITE/local.config" <<CFG
   <add key="FirebaseServiceAccount" value="$SA" />
   <add key="FcmEndpoint" value="http://127.0.0.1:$FCM_PORT/v1/projects/local-project/messages:send" />
   <add key="GmailPickupDirectory" value="$RUN/gmail-pickup" />
-  <add key="LogDirectory" value="$RUN/logs" />
 </appSettings>
 CFG
 

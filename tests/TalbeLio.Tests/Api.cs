@@ -11,20 +11,19 @@ namespace TalbeLio.Tests
 {
     /// <summary>
     /// The program's own configuration (WebApiConfig.Register, with the sign-in handler) in an
-    /// in-memory HttpServer, called as the mobile app calls it.
+    /// in-memory HttpServer, called as the mobile app calls it. Like a host, the process keeps one
+    /// server: its first request scans the loaded assemblies for controllers.
     /// </summary>
     public class Api : IDisposable
     {
-        private readonly HttpServer server;
-        private readonly HttpClient client;
+        private static readonly HttpClient client = Start();
         public string Token { get; set; }
 
-        public Api()
+        private static HttpClient Start()
         {
             var config = new HttpConfiguration { IncludeErrorDetailPolicy = IncludeErrorDetailPolicy.Always };
             WebApiConfig.Register(config);
-            server = new HttpServer(config);
-            client = new HttpClient(server) { BaseAddress = new Uri("http://localhost/") };
+            return new HttpClient(new HttpServer(config)) { BaseAddress = new Uri("http://localhost/") };
         }
 
         public HttpResponseMessage Send(HttpMethod method, string url, object body = null)
@@ -67,8 +66,7 @@ namespace TalbeLio.Tests
 
         public void Dispose()
         {
-            client.Dispose();
-            server.Dispose();
+            Token = null;
         }
     }
 }

@@ -82,6 +82,20 @@ namespace TalbeLio.Tests
             Assert.Equal("token-7,token-8", string.Join(",", fcm.Messages().Select(m => (string)m["message"]["token"])));
         }
 
+        [Fact]
+        public void FailedNotificationIsLoggedAndThePermitStands()
+        {
+            TestDb.Exec("UPDATE configuracion_notificaciones SET email_origen = NULL");
+            using (var api = new Api())
+            {
+                api.SignIn(Seed.Company, "001-7", "secret", "device-7");
+                Assert.True((bool)api.Json(HttpMethod.Post, "api/permisos", new { companyId = Seed.Company, employeeId = 7, motivoId = 3, dateStart = DateTime.Today.AddDays(3), dateEnd = DateTime.Today.AddDays(4), dateReturn = DateTime.Today.AddDays(5), comment = "Cita" }));
+            }
+
+            Assert.Equal(1L, TestDb.Scalar("SELECT count(*) FROM empleado_permisos_web"));
+            Assert.Equal("Debe especificar el Email Origen", TestDb.Scalar("SELECT mensaje FROM logs"));
+        }
+
         public void Dispose()
         {
             smtp.Dispose();

@@ -1,44 +1,83 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Configuration;
+using System.Data.Entity;
+using System.Data.SqlClient;
 using System.Diagnostics;
-using System.IO;
 
 namespace TalbeLio.Utility.Log
 {
     /// <summary>
-    /// Appends timestamped lines to a daily file in the folder named by the "LogDirectory" app
-    /// setting (default: Logs under the application folder). A failed write goes to Trace instead,
-    /// so logging never throws from inside an exception constructor.
+    /// Keeps each message, with its exception when there is one, in the Logs table of the
+    /// program's database. A failed write goes to Trace instead, so logging never throws from
+    /// inside an exception constructor.
     /// </summary>
     public class Log
     {
-        private static readonly object locker = new object();
-
         public static void Create(string mensaje)
         {
-            Write(mensaje);
+            Write(mensaje, null);
         }
 
         public static void Create(Exception ex, string mensaje)
         {
-            Write(mensaje + Environment.NewLine + ex);
+            Write(mensaje, ex.ToString());
         }
 
-        private static void Write(string texto)
+        private static void Write(string mensaje, string detalle)
         {
-            string linea = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " " + texto + Environment.NewLine;
             try
             {
-                string carpeta = ConfigurationManager.AppSettings["LogDirectory"] ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs");
-                lock (locker)
+                using (LogDb db = new LogDb())
                 {
-                    Directory.CreateDirectory(carpeta);
-                    System.IO.File.AppendAllText(Path.Combine(carpeta, "log-" + DateTime.Now.ToString("yyyyMMdd") + ".txt"), linea);
+                    db.Logs.Add(new LogEntry { Fecha = DateTime.Now, Mensaje = mensaje, Detalle = detalle });
+                    db.SaveChanges();
                 }
             }
             catch (Exception e)
             {
-                Trace.TraceError(linea + e.Message);
+                Trace.TraceError(mensaje + Environment.NewLine + detalle + Environment.NewLine + e.Message);
+            }
+        }
+
+        [Table("Logs")]
+        public class LogEntry
+        {
+            public int Id { get; set; }
+            public DateTime Fecha { get; set; }
+            public string Mensaje { get; set; }
+            public string Detalle { get; set; }
+        }
+
+        /// <summary>
+        /// The program's connection string (the second one, as ContextConnect reads it).
+        /// </summary>
+        private class LogDb : DbContext
+        {
+            static LogDb()
+            {
+                Database.SetInitializer<LogDb>(null);
+            }
+
+            public LogDb() : base(Conexion())
+            {
+            }
+
+            public DbSet<LogEntry> Logs { get; set; }
+
+            protected override void OnModelCreating(DbModelBuilder modelBuilder)
+            {
+                modelBuilder.HasDefaultSchema("dbo");
+            }
+
+            private static string Conexion()
+            {
+                SqlConnectionStringBuilder sb = new SqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings[1].ConnectionString);
+                if (ConfigurationManager.AppSettings["SQL_PASS_ENCRYPTION"] == "true")
+                {
+                    sb.Password = Encryption.Desencriptar(sb.Password);
+                }
+                return sb.ToString();
             }
         }
     }
