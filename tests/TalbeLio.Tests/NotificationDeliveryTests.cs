@@ -83,6 +83,34 @@ namespace TalbeLio.Tests
         }
 
         [Fact]
+        public void LeaveRequestNamesTheApplicantAndPushesBoth()
+        {
+            using (var api = new Api())
+            {
+                api.SignIn(Seed.Company, "001-7", "secret", "device-7");
+                api.Json(HttpMethod.Post, "api/licencia", new { CompanyId = Seed.Company, EmployeeId = 7, MotivoId = 4, TipoId = 2, DateStart = DateTime.Today.AddDays(3), DateEnd = DateTime.Today.AddDays(10), DateReturn = DateTime.Today.AddDays(11), Comment = "Reposo" });
+            }
+
+            Assert.Contains("Subject: Solicitud de Licencia 1: Empleado 7 (7)", smtp.Mails.Single().Data);
+            Assert.Equal("token-7,token-8", string.Join(",", fcm.Messages().Select(m => (string)m["message"]["token"])));
+        }
+
+        [Fact]
+        public void OtherRequestPushesTheSupervisor()
+        {
+            TestDb.Exec("INSERT INTO tipo_solicitud_varias (codigo, descripcion, flujo_aprobacion) VALUES (1, 'Carta de trabajo', true)");
+            TestDb.Exec("INSERT INTO volante_pago (idcompania, nombrecompania, codigo_empleado, fechanomina, anonomina, mesnomina) VALUES (@p0, 'Acme', 7, now(), 2024, 1)", Seed.Company);
+            using (var api = new Api())
+            {
+                api.SignIn(Seed.Company, "001-7", "secret", "device-7");
+                api.Json(HttpMethod.Post, "api/solicitudes", new { empleadoId = 7, tipoSolicitud = 1, comentario = "Para el banco", companyId = Seed.Company });
+            }
+
+            Assert.Equal("e7@example.com,e8@example.com", string.Join(",", smtp.Mails.Single().To));
+            Assert.Equal("token-8", (string)fcm.Messages().Single()["message"]["token"]);
+        }
+
+        [Fact]
         public void FailedNotificationIsLoggedAndThePermitStands()
         {
             TestDb.Exec("UPDATE configuracion_notificaciones SET email_origen = NULL");
