@@ -1,5 +1,7 @@
 using System.Net;
 using System.Net.Http;
+using System.Security.Claims;
+using System.Threading;
 using Xunit;
 
 namespace TalbeLio.Tests
@@ -33,6 +35,18 @@ namespace TalbeLio.Tests
                 var answer = api.SignIn(Seed.Company, "001-7", "secret");
                 Assert.Equal(7, (long)answer["validation"]["empleadoId"]);
                 Assert.Equal(HttpStatusCode.OK, api.Send(HttpMethod.Get, "api/featureflag").StatusCode);
+            }
+        }
+
+        [Fact]
+        public void RequestWithoutValidTokenIsAnonymousWhateverThreadItRunsOn()
+        {
+            using (var api = new Api())
+            {
+                Thread.CurrentPrincipal = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim("user", "7"), new Claim("companyId", "1") }, "Bearer"));
+                Assert.Equal(HttpStatusCode.Unauthorized, api.Send(HttpMethod.Get, "api/featureflag").StatusCode);
+                api.Token = "not-a-token";
+                Assert.Equal(HttpStatusCode.Unauthorized, api.Send(HttpMethod.Get, "api/featureflag").StatusCode);
             }
         }
 

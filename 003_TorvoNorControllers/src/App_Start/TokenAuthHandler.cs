@@ -17,7 +17,7 @@ namespace TorvoNor
 {
     /// <summary>
     /// POST /token signs an employee in through EmpleadoAuth and answers a signed bearer token with
-    /// the claims user and companyId; every other request with a valid token gets its principal.
+    /// the claims user and companyId; every other request gets the principal of its valid token, or an anonymous one.
     /// </summary>
     public class TokenAuthHandler : DelegatingHandler
     {
@@ -30,21 +30,23 @@ namespace TorvoNor
                 return await SignIn(request);
             }
 
+            // Without a valid token the request goes on anonymous, whatever principal the host's thread carried.
+            var principal = new ClaimsPrincipal(new ClaimsIdentity());
             var authorization = request.Headers.Authorization;
             if (authorization != null && authorization.Scheme == "Bearer")
             {
                 try
                 {
                     var validation = new TokenValidationParameters { ValidateIssuer = false, ValidateAudience = false, IssuerSigningKey = Key };
-                    var principal = new JwtSecurityTokenHandler { MapInboundClaims = false }.ValidateToken(authorization.Parameter, validation, out _);
-                    request.GetRequestContext().Principal = principal;
-                    Thread.CurrentPrincipal = principal;
+                    principal = new JwtSecurityTokenHandler { MapInboundClaims = false }.ValidateToken(authorization.Parameter, validation, out _);
                 }
                 catch (Exception)
                 {
                     // An invalid token leaves the request anonymous, so [Authorize] answers 401.
                 }
             }
+            request.GetRequestContext().Principal = principal;
+            Thread.CurrentPrincipal = principal;
             return await base.SendAsync(request, cancellationToken);
         }
 
