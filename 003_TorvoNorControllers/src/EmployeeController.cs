@@ -1,6 +1,8 @@
 using TorvoNor.Models;
 using TalbeLio.Repository.Repo;
 using System;
+using System.Net;
+using System.Security.Claims;
 using System.Web.Http;
 using TalbeLio.Domain.Entity;
 
@@ -15,6 +17,13 @@ namespace TorvoNor.Controllers
         {
             try
             {
+                // Only the signed-in employee's own profile.
+                ClaimsPrincipal identity = User as ClaimsPrincipal;
+                if (identity.FindFirst("user")?.Value != imageRequest.IdEmpleado.ToString() || identity.FindFirst("companyId")?.Value != imageRequest.IdEmpresa.ToString())
+                {
+                    return StatusCode(HttpStatusCode.Forbidden);
+                }
+
                 Empleado repo = new Empleado();
                 Employee employee = repo.getById(imageRequest.IdEmpresa, imageRequest.IdEmpleado, true, false, false);
 

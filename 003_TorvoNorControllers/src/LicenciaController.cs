@@ -1,7 +1,10 @@
 using TalbeLio.Domain.Entity;
+using TalbeLio.Repository.Repo;
 using TalbeLio.Repository.use_case.Solicitudes.License;
 using TalbeLio.Utility.CustomException;
 using System;
+using System.Net;
+using System.Security.Claims;
 using System.Threading.Tasks;
 using System.Web.Http;
 
@@ -14,6 +17,10 @@ namespace TorvoNor.Controllers
     {
         public IHttpActionResult Get([FromBody] LicenciaFilterRequest request)
         {
+            if (request == null)
+            {
+                throw new HttpResponseException(HttpStatusCode.BadRequest);
+            }
             try
             {
                 LicenciaUseCase repo = new LicenciaUseCase();
@@ -40,6 +47,17 @@ namespace TorvoNor.Controllers
         {
             try
             {
+                // Only the applicant and the approver of the leave see its files.
+                string user = (User as ClaimsPrincipal).FindFirst("user")?.Value;
+                using (var licencias = new LicenciaRepository())
+                {
+                    LicenciaView licencia = licencias.GetFisrtDefault(x => x.Id == solicitudId);
+                    if (licencia == null || (user != licencia.EmpleadoId.ToString() && user != licencia.AprobacionPendiente.ToString()))
+                    {
+                        return StatusCode(HttpStatusCode.Forbidden);
+                    }
+                }
+
                 LicenciaUseCase repo = new LicenciaUseCase();
                 return Ok(repo.GetFiles(solicitudId));
             }

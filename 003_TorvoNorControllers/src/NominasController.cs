@@ -47,10 +47,10 @@ namespace TorvoNor.Controllers
             {
                 return InternalServerError(ex);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
 
-                return Unauthorized();
+                return InternalServerError(ex);
             }
 
 

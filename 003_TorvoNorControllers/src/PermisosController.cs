@@ -1,8 +1,11 @@
 using TalbeLio.Domain.Entity;
+using TalbeLio.Repository.Repo;
 using TalbeLio.Repository.use_case;
 using TalbeLio.Repository.use_case.Solicitudes.License;
 using TalbeLio.Utility.CustomException;
 using System;
+using System.Net;
+using System.Security.Claims;
 using System.Threading.Tasks;
 using System.Web.Http;
 
@@ -14,6 +17,10 @@ namespace TorvoNor.Controllers
     {
         public IHttpActionResult Get([FromBody] PermisoFilterRequest request)
         {
+            if (request == null)
+            {
+                throw new HttpResponseException(HttpStatusCode.BadRequest);
+            }
             try
             {
                 PermisoUseCase repo = new PermisoUseCase();
@@ -40,6 +47,17 @@ namespace TorvoNor.Controllers
         {
             try
             {
+                // Only the applicant and the approver of the permit see its files.
+                string user = (User as ClaimsPrincipal).FindFirst("user")?.Value;
+                using (var permisos = new PermisosRepository())
+                {
+                    PermisosView permiso = permisos.GetFisrtDefault(x => x.id == solicitudId);
+                    if (permiso == null || (user != permiso.EmpleadoId.ToString() && user != permiso.AprobacionPendiente.ToString()))
+                    {
+                        return StatusCode(HttpStatusCode.Forbidden);
+                    }
+                }
+
                 PermisoUseCase repo = new PermisoUseCase();
                 return Ok(repo.GetFiles(solicitudId));
             }

@@ -1,8 +1,11 @@
 using TorvoNor.Models;
 using TalbeLio.Domain.Entity;
+using TalbeLio.Repository.Repo;
 using TalbeLio.Repository.use_case;
 using TalbeLio.Utility.CustomException;
 using System;
+using System.Net;
+using System.Security.Claims;
 using System.Threading.Tasks;
 using System.Web.Http;
 
@@ -40,6 +43,16 @@ namespace TorvoNor.Controllers
         {
             try
             {
+                // Only the applicant sees the files of the request.
+                string user = (User as ClaimsPrincipal).FindFirst("user")?.Value;
+                using (var solicitudes = new SolicitudRepo())
+                {
+                    if (user != solicitudes.GetById(solicitudId)?.No_Empleado?.ToString())
+                    {
+                        return StatusCode(HttpStatusCode.Forbidden);
+                    }
+                }
+
                 Solicitud repo = new Solicitud();
                 return Ok(repo.GetFiles(solicitudId));
             }

@@ -63,6 +63,34 @@ namespace TalbeLio.Tests
         }
 
         [Fact]
+        public void EmployeeWithoutBaseSalarySignsIn()
+        {
+            TestDb.Exec("UPDATE empleados SET salario_base = NULL");
+
+            Assert.Equal("True:0", $"{Auth("secret").isValid}:{Auth("secret").salario}");
+        }
+
+        [Fact]
+        public void EmailSignInKeepsToTheRequestedCompany()
+        {
+            TestDb.Exec("UPDATE empleados SET e_mail = 'ana@example.com'");
+            TestDb.Exec("INSERT INTO empleados (numero_compania, codigo_empleado, cedula, estatus, e_mail) VALUES (2, 7, '002-7', 'A', 'luis@example.com')");
+            var request = new AuthEmployeeRequest { EmpresaId = Seed.Company, AuthWithCedula = false, RequirePasswordValidation = false, DeviceId = "tel-1" };
+
+            Assert.False(new EmpleadoAuth().AuthByEmail("luis@example.com", request).isValid);
+            Assert.True(new EmpleadoAuth().AuthByEmail("ana@example.com", request).isValid);
+        }
+
+        [Fact]
+        public void SignInWithoutDeviceWorksAgainWithoutDeviceControl()
+        {
+            Assert.True(Auth("secret", device: null).isValid);
+            Assert.True(Auth("secret", device: null).isValid);
+            Assert.True(Auth("secret", device: "tel-2").isValid);
+            Assert.Equal("1:tel-2", TestDb.Scalar("SELECT count(*) || ':' || max(deviceuid) FROM empleado_session"));
+        }
+
+        [Fact]
         public void AnotherDeviceIsRefusedUnderDeviceControl()
         {
             Seed.Flag(34, true);

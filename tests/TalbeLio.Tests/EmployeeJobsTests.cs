@@ -32,6 +32,7 @@ namespace TalbeLio.Tests
             Assert.Equal("7 - Empleado 7", (string)employee["Empleado_Nombre"]);
             Assert.Equal("Bienvenido", (string)employee["MensajeTexto"]);
             Assert.Equal(800m, (decimal)employee["Salario_Periodo"]);
+            Assert.Equal(HttpStatusCode.Forbidden, api.Send(HttpMethod.Post, "api/employee", new { IdEmpresa = Seed.Company, IdEmpleado = 8 }).StatusCode);
         }
 
         [Fact]

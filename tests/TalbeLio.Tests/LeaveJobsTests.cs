@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using Xunit;
 
@@ -31,11 +32,12 @@ namespace TalbeLio.Tests
                 var leaves = api.Json(HttpMethod.Get, "api/licencia", new { SupervisorFind = true, Status = 1, DateStart = SeedRequests.Desde, DateEnd = SeedRequests.Hasta, UserId = 9 });
 
                 Assert.Equal("1:7:Enfermedad:Médica:True", string.Join(",", leaves.Select(x => $"{x["Id"]}:{x["EmpleadoId"]}:{x["MotivoDescription"]}:{x["TypeDescription"]}:{x["HasFiles"]}")));
+                Assert.Equal(HttpStatusCode.BadRequest, api.Send(HttpMethod.Get, "api/licencia").StatusCode);
             }
         }
 
         [Fact]
-        public void GivesTheLeaveFilesCompressed()
+        public void GivesTheLeaveFilesCompressedToApplicantAndApprover()
         {
             SeedRequests.Licencia(1, 1);
             TestDb.Exec("INSERT INTO empleado_licencias_web_docs (codigo_licencia, nombre, fecha, foto) VALUES (1, 'foto.png', now(), @p0)", SeedRequests.Png());
@@ -46,6 +48,11 @@ namespace TalbeLio.Tests
 
                 Assert.Equal("foto.png", (string)files.Single()["Nombre"]);
                 Assert.True(SeedRequests.IsJpeg((string)files[0]["Image"]));
+                api.SignIn(Seed.Company, "001-9", "secret");
+                Assert.Single(api.Json(HttpMethod.Get, "api/licencia/files?solicitudId=1"));
+                Seed.Employee(8, "001-8");
+                api.SignIn(Seed.Company, "001-8", "secret");
+                Assert.Equal(HttpStatusCode.Forbidden, api.Send(HttpMethod.Get, "api/licencia/files?solicitudId=1").StatusCode);
             }
         }
 

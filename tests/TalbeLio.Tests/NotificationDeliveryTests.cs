@@ -13,6 +13,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using TalbeLio.Domain.Entity;
+using TalbeLio.Repository.use_case.Notification.FCM;
 using TalbeLio.Repository.use_case.Solicitudes;
 using TalbeLio.Utility.Email;
 using TorvoNor.Models;
@@ -62,6 +63,15 @@ namespace TalbeLio.Tests
             Assert.Equal(sent, await new SolicitudNotificacion(config).Send(tipo, mail, push));
             Assert.Equal(mails, smtp.Mails.Count);
             Assert.Equal(pushes, fcm.Messages().Count);
+        }
+
+        [Fact]
+        public async Task TopicMessageGoesOnceWhateverTheIds()
+        {
+            var push = new NotificationRequest { IdCompania = Seed.Company, ids = new List<long> { 7, 8 }, Titulo = "Aviso", Descripcion = "Texto", Tipo = 1 };
+
+            Assert.True(await FcmHelper.Send(push));
+            Assert.Equal("fcm_topic_1-0", (string)fcm.Messages().Single()["message"]["topic"]);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using Xunit;
 
@@ -37,7 +38,7 @@ namespace TalbeLio.Tests
         }
 
         [Fact]
-        public void GivesThePermitFilesCompressed()
+        public void GivesThePermitFilesCompressedToItsApplicantNotToOthers()
         {
             SeedRequests.Permiso(1, 1);
             TestDb.Exec("INSERT INTO empleado_permisos_web_docs (codigo_permiso, nombre, fecha, foto) VALUES (1, 'foto.png', now(), @p0)", SeedRequests.Png());
@@ -48,6 +49,9 @@ namespace TalbeLio.Tests
 
                 Assert.Equal("foto.png", (string)files.Single()["Nombre"]);
                 Assert.True(SeedRequests.IsJpeg((string)files[0]["Image"]));
+                Seed.Employee(8, "001-8");
+                api.SignIn(Seed.Company, "001-8", "secret");
+                Assert.Equal(HttpStatusCode.Forbidden, api.Send(HttpMethod.Get, "api/permisos/files?solicitudId=1").StatusCode);
             }
         }
 

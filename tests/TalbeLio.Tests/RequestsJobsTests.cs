@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using Xunit;
 
@@ -37,8 +38,9 @@ namespace TalbeLio.Tests
         }
 
         [Fact]
-        public void FilesOfRequestComeAsJpeg()
+        public void FilesOfRequestComeAsJpegToItsApplicantOnly()
         {
+            TestDb.Exec("INSERT INTO solicitudes_varias (id_solicitud, fecha, no_empleado) VALUES (5, '2024-01-10', 7), (6, '2024-01-10', 8)");
             TestDb.Exec("INSERT INTO solicitudes_varias_web_docs (codigo_solicitud_varia, nombre, fecha, foto) VALUES (5, 'foto.png', '2024-01-10', @p0), (6, 'otra.png', '2024-01-10', @p0)",
                 Convert.FromBase64String(Png));
 
@@ -46,6 +48,7 @@ namespace TalbeLio.Tests
 
             Assert.Equal("foto.png", (string)file["Nombre"]);
             Assert.Equal(new byte[] { 0xFF, 0xD8 }, Convert.FromBase64String((string)file["Image"]).Take(2));
+            Assert.Equal(HttpStatusCode.Forbidden, api.Send(HttpMethod.Get, "api/solicitudes/files?solicitudId=6").StatusCode);
         }
 
         public void Dispose()

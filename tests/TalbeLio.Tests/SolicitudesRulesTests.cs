@@ -57,6 +57,15 @@ namespace TalbeLio.Tests
         }
 
         [Fact]
+        public void PermitOrLeaveInsideAPendingOneIsRefused()
+        {
+            var permit = Assert.Throws<Exception>(() => new PermisoUseCase().Register(Permiso(Dia10.AddDays(1), Dia10.AddDays(1))).GetAwaiter().GetResult());
+            var leave = Assert.Throws<Exception>(() => new LicenciaUseCase().Register(Licencia(Dia10.AddDays(1), Dia10.AddDays(1))).GetAwaiter().GetResult());
+
+            Assert.Equal("EXISTE_SOLICITUD_CON_MISMA_FECHA|EXISTE_SOLICITUD_CON_MISMA_FECHA", permit.Message + "|" + leave.Message);
+        }
+
+        [Fact]
         public void LeaveClashingOnlyWithCancelledOneIsRegistered()
         {
             Assert.True(new LicenciaUseCase().Register(Licencia(Dia13, Dia14)).Result);

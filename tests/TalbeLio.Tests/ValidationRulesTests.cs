@@ -67,6 +67,14 @@ namespace TalbeLio.Tests
         }
 
         [Fact]
+        public void VacationListNeedsBothDates()
+        {
+            var query = new SolicitudVacacionesQuery { supervisorId = 9, status = 1, dateStart = "2024-01-01", dateEnd = "" };
+
+            Assert.Equal("Debe especificar un rango de fecha", Assert.Throws<Exception>(() => new SolicitudVacaciones().get(query)).Message);
+        }
+
+        [Fact]
         public async Task LicenseNeedsTypeAndCancelReason()
         {
             var licencias = new LicenciaUseCase();
@@ -101,7 +109,7 @@ namespace TalbeLio.Tests
 
             Assert.Same(cause, new DomainException(cause).InnerException);
             Assert.Equal("EXISTE_SOLICITUD_CON_MISMA_FECHA|Base de datos no actualizada|", $"{new DomainException(cause).Message}|{new DomainException(Sql(207, "Invalid column")).Message}|{new DomainException(Sql(2601, "Duplicate")).Message}");
-            Assert.Equal("Conflicto con FK", new DomainException(new DbUpdateException("save", new UpdateException("update", Sql(547, "Conflicto con FK")))).Message);
+            Assert.Equal("El registro no se puede eliminar, existen datos vinculado a este", new DomainException(new DbUpdateException("save", new UpdateException("update", Sql(547, "Conflicto con FK")))).Message);
         }
     }
 }

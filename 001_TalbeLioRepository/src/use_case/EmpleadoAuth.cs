@@ -138,7 +138,7 @@ namespace TalbeLio.Repository.use_case
                         validationResponse.cedula = empleado.Cedula;
                         validationResponse.fechaNacimiento = empleado.Fecha_Nacimiento;
                         validationResponse.fechaIngreso = empleado.Fecha_Ingreso;
-                        validationResponse.salario = (decimal)empleado.Salario_Base.Value;
+                        validationResponse.salario = (decimal)(empleado.Salario_Base ?? 0);
                         validationResponse.isSupervisor = isSupervisor;
                         validationResponse.IdEmpresaInterna = empleado.Compania_Interna ?? 0;
                     }
@@ -157,7 +157,7 @@ namespace TalbeLio.Repository.use_case
                     using (EmpleadoSessionRepo empleadoSessionRepo = new EmpleadoSessionRepo())
                     {
                         Empleado_Session empleado_Session = empleadoSessionRepo.GetFisrtDefault(x => x.CompanyId == empleado.Numero_Compania && x.EmpleadoId == empleado.Codigo_Empleado);
-                        if (empleado_Session == null || empleado_Session.DeviceUID.Equals(""))
+                        if (empleado_Session == null)
                         {
                             empleadoSessionRepo.Create(new Empleado_Session()
                             {
@@ -170,7 +170,8 @@ namespace TalbeLio.Repository.use_case
                         }
                         else
                         {
-                            if (authEmployeeRequest.ReplaceDevice)
+                            // A session without a device is free: it takes this one.
+                            if (authEmployeeRequest.ReplaceDevice || string.IsNullOrEmpty(empleado_Session.DeviceUID))
                             {
                                 empleado_Session.DeviceUID = authEmployeeRequest.DeviceId;
                                 empleado_Session.DeviceName = authEmployeeRequest.DeviceName;
@@ -196,7 +197,7 @@ namespace TalbeLio.Repository.use_case
                     using (EmpleadoSessionRepo empleadoSessionRepo = new EmpleadoSessionRepo())
                     {
                         Empleado_Session empleado_Session = empleadoSessionRepo.GetFisrtDefault(x => x.CompanyId == empleado.Numero_Compania && x.EmpleadoId == empleado.Codigo_Empleado);
-                        if (empleado_Session == null || empleado_Session.DeviceUID.Equals(""))
+                        if (empleado_Session == null)
                         {
                             empleadoSessionRepo.Create(new Empleado_Session()
                             {
@@ -259,7 +260,7 @@ namespace TalbeLio.Repository.use_case
             {
                 using (EmpleadoRepo empleadoRepo = new EmpleadoRepo())
                 {
-                    empleado = empleadoRepo.GetFisrtDefault(x => x.E_Mail == employeeEmail || x.E_Mail_Personal == employeeEmail);
+                    empleado = empleadoRepo.GetFisrtDefault(x => x.Numero_Compania == authEmployeeRequest.EmpresaId && (x.E_Mail == employeeEmail || x.E_Mail_Personal == employeeEmail));
 
                 }
             }

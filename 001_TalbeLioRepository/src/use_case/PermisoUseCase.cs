@@ -21,7 +21,7 @@ namespace TalbeLio.Repository.use_case
     {
         public List<SolicitudePermisoResponse> Get(PermisoFilterRequest request)
         {
-            if (request.dateStart.Equals("") && request.dateEnd.Equals(""))
+            if (request.dateStart.Equals("") || request.dateEnd.Equals(""))
             {
                 throw new Exception("Debe especificar un rango de fecha");
             }
@@ -164,7 +164,8 @@ namespace TalbeLio.Repository.use_case
                     WHERE EmpleadoId = @employeeId AND Estatus <> 5 
                     AND (
 	                Fecha_Desde BETWEEN @dateStart AND @dateEnd OR  
-	                Fecha_Hasta BETWEEN @dateStart AND @dateEnd
+	                Fecha_Hasta BETWEEN @dateStart AND @dateEnd OR
+	                @dateStart BETWEEN Fecha_Desde AND Fecha_Hasta
                     )";
                     var parameters = new List<SqlParameter>
                     {
@@ -192,6 +193,10 @@ namespace TalbeLio.Repository.use_case
                 {
                     Empleados empleado = repo.GetFisrtDefault(x => x.Numero_Compania == request.companyId &&
                         x.Codigo_Empleado == request.employeeId);
+                    if (empleado == null)
+                    {
+                        throw new Exception("El empleado no existe en la empresa");
+                    }
                     supervisorId = empleado.Supervisor_Codigo ?? default;
                     companyInternalId = empleado.Compania_Interna ?? default;
                 }
@@ -223,7 +228,7 @@ namespace TalbeLio.Repository.use_case
                         new SqlParameter("dateStart", request.dateStart),
                         new SqlParameter("dateEnd", request.dateEnd),
                         new SqlParameter("comment", request.comment),
-                        new SqlParameter("status", parametrosGenerales.EnviarSupervisor? 1 : 2),
+                        new SqlParameter("status", (parametrosGenerales?.EnviarSupervisor ?? true) ? 1 : 2),
                         new SqlParameter("supervisorId", supervisorId),
                         new SqlParameter("days", days),
                         new SqlParameter("dateReturn", request.dateReturn)

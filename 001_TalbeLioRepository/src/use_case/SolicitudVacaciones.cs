@@ -28,7 +28,7 @@ namespace TalbeLio.Repository.use_case
                 throw new Exception("Debe especificar el Status");
             }
 
-            if (request.dateStart.Equals("") && request.dateEnd.Equals(""))
+            if (request.dateStart.Equals("") || request.dateEnd.Equals(""))
             {
                 throw new Exception("Debe especificar un rango de fecha");
             }

@@ -26,7 +26,7 @@ namespace TalbeLio.Utility.CustomException
                 switch (excepcion)
                 {
                     case ExcepcionNumberError.ELIMINA:
-                        return sqlEx.Errors[i].Message;
+                        return MessageException.ELIMINADATOS;
                     case ExcepcionNumberError.EXISTE:
                         return MessageException.EXITEDATOS;
                     case ExcepcionNumberError.CAMPO_INVALIDO:

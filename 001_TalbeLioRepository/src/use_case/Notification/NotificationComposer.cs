@@ -84,12 +84,12 @@ namespace TalbeLio.Repository.use_case.notification
                     fcmServ.to = null;
                     fcmServ.registration_ids = tokens.ToArray();
                 }
-                var requestContent = new StringContent(JsonConvert.SerializeObject(fcmServ, new JsonSerializerSettings
+                using var requestContent = new StringContent(JsonConvert.SerializeObject(fcmServ, new JsonSerializerSettings
                 {
                     NullValueHandling = NullValueHandling.Ignore
                 }), Encoding.UTF8, "application/json");
 
-                HttpClient httpClient = new HttpClient();
+                using HttpClient httpClient = new HttpClient();
 
                 string fcmId = ConfigurationManager.AppSettings["FCM_ID"];
                 httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
@@ -99,7 +99,7 @@ namespace TalbeLio.Repository.use_case.notification
                 // exceptions are wrapped in DomainException.
                 httpClientTask.Wait();
 
-                var result = httpClientTask.Result;
+                using var result = httpClientTask.Result;
 
                 return result.IsSuccessStatusCode;
             }

@@ -25,7 +25,7 @@ namespace TalbeLio.Repository.use_case.chat
                 List<ChatView> result = new List<ChatView>();
                 using (var chatRepo = new ChatViewRepo())
                 {
-                    // Takes the 10 most recent rows, then emits one line for the employee message
+                    // Takes the 10 most recent active rows, then emits one line for the employee message
                     // and one for the HR reply when it exists, so up to 20 lines come back, oldest
                     // first.
                     var query = @"
@@ -38,7 +38,7 @@ namespace TalbeLio.Repository.use_case.chat
                         Mensaje_Empleado AS Mensaje, 
                         'Empleado' AS TipoMensaje,
                         CASE WHEN isnull(Respuesta_RRHH, '')  <> '' THEN 1 ELSE 0 END AS Respondido    
-                    FROM (SELECT TOP 10 * FROM Chats_Autoservicio WHERE Id_Empleado = @employeeId  ORDER BY Fecha_Hora DESC) X
+                    FROM (SELECT TOP 10 * FROM Chats_Autoservicio WHERE Id_Empleado = @employeeId AND Estatus = 1 ORDER BY Fecha_Hora DESC) X
                     WHERE Mensaje_Empleado IS NOT NULL AND Mensaje_Empleado <> '' AND Estatus = 1
                     UNION ALL
                     SELECT 
@@ -50,7 +50,7 @@ namespace TalbeLio.Repository.use_case.chat
                         Respuesta_RRHH AS Mensaje, 
                         'RRHH' AS TipoMensaje,
                         CASE WHEN isnull(Respuesta_RRHH, '')  <> '' THEN 1 ELSE 0 END AS Respondido    
-                    FROM (SELECT TOP 10 * FROM Chats_Autoservicio WHERE Id_Empleado = @employeeId  ORDER BY Fecha_Hora DESC) X
+                    FROM (SELECT TOP 10 * FROM Chats_Autoservicio WHERE Id_Empleado = @employeeId AND Estatus = 1 ORDER BY Fecha_Hora DESC) X
                     WHERE Respuesta_RRHH IS NOT NULL AND Respuesta_RRHH <> '' AND Estatus = 1) ORDER BY Fecha_Hora ASC";
 
                     var parameters = new List<SqlParameter>()
@@ -74,10 +74,10 @@ namespace TalbeLio.Repository.use_case.chat
                 using (var chatRepo = new ChatRRHHRepo())
                 {
                     // Counts active rows that have a non-empty HR reply with a timestamp and
-                    // Respuesta_Leida true.
+                    // Respuesta_Leida false, the unread replies that updateMessageRead marks read.
                     int result = chatRepo.GetCount(
                         x => x.Id_Empleado == employeeId 
-                        && (x.Respuesta_Leida ?? false)
+                        && x.Respuesta_Leida == false
                         && x.Estatus == true 
                         && x.Respuesta_RRHH != null
                         && !x.Respuesta_RRHH.Equals("") 

@@ -186,11 +186,11 @@ namespace TalbeLio.Utility.Email.API
                 // URL para cambiar el token de Google tiempo limite 1 hora 2 minutos
                 googleTokenUri.Append("https://oauth2.googleapis.com/token");
 
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
                 client.BaseAddress = new Uri(googleTokenUri.ToString());
                 // Construir los campos para el que el token sea regenerado
                 // Methodo Post
-                FormUrlEncodedContent refreshTokenContent = new FormUrlEncodedContent(new Dictionary<string, string>
+                using FormUrlEncodedContent refreshTokenContent = new FormUrlEncodedContent(new Dictionary<string, string>
                 {
                     { "client_id", clientSecret.ClientId },
                     { "client_secret", clientSecret.ClientSecret },
@@ -201,7 +201,7 @@ namespace TalbeLio.Utility.Email.API
 
                 // The absolute URI is passed again here, so BaseAddress plays no part in the
                 // request.
-                HttpResponseMessage response = await client.PostAsync(googleTokenUri.ToString(), refreshTokenContent);
+                using HttpResponseMessage response = await client.PostAsync(googleTokenUri.ToString(), refreshTokenContent);
 
                 if (response.IsSuccessStatusCode)
                 {

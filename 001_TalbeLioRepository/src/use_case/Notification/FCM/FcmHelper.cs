@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 namespace TalbeLio.Repository.use_case.Notification.FCM
 {
     /// <summary>
-    /// Sends one message per employee id through the FCM v1 endpoint. Failures are logged and
+    /// Sends one message per employee id (a Tipo 1 topic message once) through the FCM v1 endpoint. Failures are logged and
     /// reported as false, not thrown.
     /// </summary>
     public class FcmHelper
@@ -34,8 +34,7 @@ namespace TalbeLio.Repository.use_case.Notification.FCM
                 {
                     var tokens = new System.Collections.Generic.List<string>();
 
-                    // Tipo 1 skips the token lookup, so every id sends the same topic message
-                    // again.
+                    // Tipo 1 skips the token lookup: the topic message goes once, whatever the ids.
                     if (notification.Tipo != 1)
                     {
                         tokens = new NotificationHelper().GetDeviceTokens(notification.IdCompania, idEmpleado);
@@ -48,7 +47,7 @@ namespace TalbeLio.Repository.use_case.Notification.FCM
 
                     var fcmPayload = FcmPayload.Builder(notification, tokens);
 
-                    var request = new HttpRequestMessage(HttpMethod.Post, FcmEndpoint)
+                    using var request = new HttpRequestMessage(HttpMethod.Post, FcmEndpoint)
                     {
                         Content = new StringContent(fcmPayload, Encoding.UTF8, "application/json")
                     };
@@ -58,7 +57,7 @@ namespace TalbeLio.Repository.use_case.Notification.FCM
                     var accessToken = await FcmAuth.GetAccessTokenAsync();
                     request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", accessToken);
 
-                    var response = await httpClient.SendAsync(request);
+                    using var response = await httpClient.SendAsync(request);
 
                     if (!response.IsSuccessStatusCode)
                     {
@@ -67,6 +66,11 @@ namespace TalbeLio.Repository.use_case.Notification.FCM
                         // Stops at the first failed send; messages already sent for earlier ids
                         // are not undone.
                         return false;
+                    }
+
+                    if (notification.Tipo == 1)
+                    {
+                        break;
                     }
                 }
 

@@ -57,21 +57,7 @@ namespace TalbeLio.Repository.use_case.certificado.Carta
                     destinatarioTitulo = $"<u>{destinatarioTitulo}</u>";
                 }
 
-                // Guardar log y generar QR
-                var log = SaveLog(request, request.DestinoNombre?.ToUpper());
-
-                var idCarta = log.Id_Carta;
-
                 var templatePdf = GetTemplate(template);
-
-                InjectQR(templatePdf, useQR, urlQR, log);
-
-                templatePdf.Title = new PdfText
-                {
-                    Text = $"<b>{destinatarioTitulo}</b>",
-                    Align = "center",
-                    FontSize = templatePdf.Body.FontSize
-                };
 
                 var empleadoDatosCarta = GetEmpleadoData(
                          empleadoId: request.EmpleadoId,
@@ -82,6 +68,20 @@ namespace TalbeLio.Repository.use_case.certificado.Carta
 
                 templatePdf.Body.Text = BuildTextWithData(parametros: parametros, empleadoDatosCarta: empleadoDatosCarta, isDirect: request.DestinoId > 0, isEnglish: isEnglish);
 
+                // Guardar log y generar QR: only once the template, the employee's data and the
+                // letter text are there, so a letter that cannot be built uses no log entry.
+                var log = SaveLog(request, request.DestinoNombre?.ToUpper());
+
+                var idCarta = log.Id_Carta;
+
+                InjectQR(templatePdf, useQR, urlQR, log);
+
+                templatePdf.Title = new PdfText
+                {
+                    Text = $"<b>{destinatarioTitulo}</b>",
+                    Align = "center",
+                    FontSize = templatePdf.Body.FontSize
+                };
 
                 // Header, footer and extra items are filled after the body, which includes the QR
                 // text written by InjectQR into the first extra item.

@@ -77,7 +77,7 @@ namespace TalbeLio.Repository.use_case.certificado.Carta
                 bool esVerdadero = valorActual.Equals(valorComparar, StringComparison.OrdinalIgnoreCase);
 
                 // Devolver el texto apropiado
-                return ObtenerValorCampo(esVerdadero ? textoVerdadero : textoFalso, datosEmpleado, propiedades);
+                return esVerdadero ? textoVerdadero : textoFalso;
             });
         }
 

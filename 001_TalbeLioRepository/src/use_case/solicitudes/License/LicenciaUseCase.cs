@@ -19,7 +19,7 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
     {
         public List<SolicitudeLicenciaResponse> Get(LicenciaFilterRequest request)
         {
-            if (request.DateStart.Equals("") && request.DateEnd.Equals(""))
+            if (request.DateStart.Equals("") || request.DateEnd.Equals(""))
             {
                 throw new Exception("Debe especificar un rango de fecha");
             }
@@ -164,7 +164,8 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                     WHERE EmpleadoId = @employeeId AND Estatus <> 5 
                     AND (
 	                    Fecha_Desde BETWEEN @dateStart AND @dateEnd OR  
-	                    Fecha_Hasta BETWEEN @dateStart AND @dateEnd
+	                    Fecha_Hasta BETWEEN @dateStart AND @dateEnd OR
+	                    @dateStart BETWEEN Fecha_Desde AND Fecha_Hasta
                     )";
                     var parameters = new List<SqlParameter>
                 {
@@ -192,6 +193,10 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                 using (var repo = new EmpleadoRepo())
                 {
                     var user = repo.GetFisrtDefault(x => x.Numero_Compania == request.CompanyId && x.Codigo_Empleado == request.EmployeeId);
+                    if (user == null)
+                    {
+                        throw new Exception("El empleado no existe en la empresa");
+                    }
                     supervisorId = user.Supervisor_Codigo.GetValueOrDefault();
                     companyInternalId = user.Compania_Interna.GetValueOrDefault();
                 }
@@ -221,7 +226,7 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                     new SqlParameter("dateStart", request.DateStart),
                     new SqlParameter("dateEnd", request.DateEnd),
                     new SqlParameter("comment", request.Comment),
-                    new SqlParameter("status", (parameters.EnviarSupervisor ? (int)StatusSolicitude.Pendiente : (int)StatusSolicitude.Aprobado)),
+                    new SqlParameter("status", ((parameters?.EnviarSupervisor ?? true) ? (int)StatusSolicitude.Pendiente : (int)StatusSolicitude.Aprobado)),
                     new SqlParameter("supervisorId", supervisorId),
                         new SqlParameter("dateReturn", request.DateReturn),
                         new SqlParameter("tipoLicencia", request.TipoId),
@@ -243,7 +248,7 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                                     new SqlParameter("motivoId", request.MotivoId),
                                     new SqlParameter("supervisorId", supervisorId),
                                     new SqlParameter("tipo", request.TipoId),
-                                    new SqlParameter("status", (parameters.EnviarSupervisor ? (int)StatusSolicitude.Pendiente : (int)StatusSolicitude.Aprobado)),
+                                    new SqlParameter("status", ((parameters?.EnviarSupervisor ?? true) ? (int)StatusSolicitude.Pendiente : (int)StatusSolicitude.Aprobado)),
                                 }).ToList();
 
                     if (solicitudeRequestId is null)
