@@ -23,8 +23,8 @@ create_db() {
     sql -d postgres -c "CREATE DATABASE $DB" -c "ALTER DATABASE $DB SET search_path = dbo, public"
     sql -d "$DB" -c "CREATE SCHEMA dbo"
     sql -d "$DB" < "$REPO/stubs/SqlServerOnPostgres/compat.sql"
-    if [ -f "$REPO/001_TalbeLioRepository/Database/schema.sql" ]; then
-        sql -d "$DB" < "$REPO/001_TalbeLioRepository/Database/schema.sql"
+    if [ -f "$REPO/TalbeLio.Repository/Database/schema.sql" ]; then
+        sql -d "$DB" < "$REPO/TalbeLio.Repository/Database/schema.sql"
     fi
 }
 

@@ -3,7 +3,7 @@
 # with the site and nginx on 127.0.0.1:$WEB_PORT. `scripts/start.sh stop` stops them.
 set -euo pipefail
 REPO=$(cd "$(dirname "$0")/.." && pwd)
-RUN="$REPO/.run"; SITE="$REPO/003_TorvoNorControllers"
+RUN="$REPO/.run"; SITE="$REPO/TorvoNor"
 WEB_PORT=${WEB_PORT:-58080}; FCGI_PORT=${FCGI_PORT:-59000}; FCM_PORT=${FCM_PORT:-58090}
 mkdir -p "$RUN/nginx"
 
