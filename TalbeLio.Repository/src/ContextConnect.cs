@@ -24,8 +24,7 @@ namespace TalbeLio.Repository
 
             if (sqlPassEnc)
             {
-                string desPass = Encryption.Desencriptar(sb.Password);
-                sb.Password = desPass;
+                sb.Password = Encryption.Desencriptar(sb.Password);
             }
 
             EntityConnectionStringBuilder entityBuilder = new EntityConnectionStringBuilder()

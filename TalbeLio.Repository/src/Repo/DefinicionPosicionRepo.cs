@@ -13,7 +13,7 @@ namespace TalbeLio.Repository.Repo
     {
         public DefinicionPosicionRepo() 
         {
-            contexto = new TalbeLioDb() as DbContext;
+            contexto = new TalbeLioDb();
         }
     }
 }

@@ -17,7 +17,7 @@ namespace TalbeLio.Repository.Repo
         /// </summary>
         public EmpleadoRepo() 
         {
-            contexto = new TalbeLioDb() as DbContext;
+            contexto = new TalbeLioDb();
         }
     }
 }

@@ -12,7 +12,7 @@ namespace TalbeLio.Repository.Repo
         /// </summary>
         public EncuestaRespuestaRepo() 
         {
-            contexto = new TalbeLioDb() as DbContext;
+            contexto = new TalbeLioDb();
         }
     }
 }

@@ -12,7 +12,7 @@ namespace TalbeLio.Repository.Repo
     {
         public FcmTokenRepo() 
         {
-            contexto = new TalbeLioDb() as DbContext;
+            contexto = new TalbeLioDb();
         }
     }
 }

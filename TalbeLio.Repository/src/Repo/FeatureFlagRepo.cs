@@ -12,7 +12,7 @@ namespace TalbeLio.Repository.Repo
         /// </summary>
         public FeatureFlagRepo() 
         {
-            contexto = new TalbeLioDb() as DbContext;
+            contexto = new TalbeLioDb();
         }
     }
 }

@@ -11,7 +11,7 @@ namespace TalbeLio.Repository.Repo
     {
         public MotivoRepository() 
         {
-            contexto = new TalbeLioDb() as DbContext;
+            contexto = new TalbeLioDb();
         }
     }
 }

@@ -11,7 +11,7 @@ namespace TalbeLio.Repository.Repo
     {
         public ParametrosPosicionRepo() 
         {
-            contexto = new TalbeLioDb() as System.Data.Entity.DbContext;
+            contexto = new TalbeLioDb();
         }
     }
 }

@@ -11,7 +11,7 @@ namespace TalbeLio.Repository.Repo
         /// </summary>
         public PermisosRepository() 
         {
-            contexto = new TalbeLioDb() as DbContext;
+            contexto = new TalbeLioDb();
         }
     }
 }

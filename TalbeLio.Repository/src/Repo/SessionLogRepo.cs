@@ -11,7 +11,7 @@ namespace TalbeLio.Repository.Repo
         /// </summary>
         public SessionLogRepo() 
         {
-            contexto = new TalbeLioDb() as DbContext;
+            contexto = new TalbeLioDb();
         }
     }
 }

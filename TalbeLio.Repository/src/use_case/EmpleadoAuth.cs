@@ -16,8 +16,7 @@ namespace TalbeLio.Repository.use_case
 
             try
             {
-                int ssoFeature = (int)FeatureFlag.SsoFeatures.LoginSSO;
-                bool requireSsoCredentials = new FeatureFlag().IsFeatureEnable(ssoFeature);
+                bool requireSsoCredentials = new FeatureFlag().IsFeatureEnable((int)FeatureFlag.SsoFeatures.LoginSSO);
 
                 if (authEmployeeRequest.RequirePasswordValidation && requireSsoCredentials)
                 {
@@ -63,13 +62,9 @@ namespace TalbeLio.Repository.use_case
                 }
 
 
-                int device_control = (int)FeatureFlag.DeviceFeatures.DeviceControl;
-                int limit_message = (int)FeatureFlag.DeviceFeatures.DeviceLimitMessage;
-                int employee_photos = (int)FeatureFlag.DeviceFeatures.EmployeePhotos;
-
-                bool requireDeviceControl = new FeatureFlag().IsFeatureEnable(device_control);
-                bool requireDeviceLimitMessage = new FeatureFlag().IsFeatureEnable(limit_message);
-                bool requireEmployeePhotos = new FeatureFlag().IsFeatureEnable(employee_photos);
+                bool requireDeviceControl = new FeatureFlag().IsFeatureEnable((int)FeatureFlag.DeviceFeatures.DeviceControl);
+                bool requireDeviceLimitMessage = new FeatureFlag().IsFeatureEnable((int)FeatureFlag.DeviceFeatures.DeviceLimitMessage);
+                bool requireEmployeePhotos = new FeatureFlag().IsFeatureEnable((int)FeatureFlag.DeviceFeatures.EmployeePhotos);
 
                 if (requireDeviceControl)
                 {

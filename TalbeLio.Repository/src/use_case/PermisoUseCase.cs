@@ -32,16 +32,13 @@ namespace TalbeLio.Repository.use_case
             switch ((request.sort == null ? "ID" : request.sort.ToUpper()))
             {
                 case "ID":
-                    var order = request.orderAsc ? "ASC" : "DESC";
-                    orderByFilter = $"ORDER BY id {order}";
+                    orderByFilter = $"ORDER BY id {(request.orderAsc ? "ASC" : "DESC")}";
                     break;
                 case "ID_SOLRODOR":
-                    var orderSOLRODOR = request.orderAsc ? "ASC" : "DESC";
-                    orderByFilter = $"ORDER BY Id_Permiso {orderSOLRODOR}";
+                    orderByFilter = $"ORDER BY Id_Permiso {(request.orderAsc ? "ASC" : "DESC")}";
                     break;
                 case "DATE_REGISTER":
-                    var orderDefault = request.orderAsc ? "ASC" : "DESC";
-                    orderByFilter = $"ORDER BY Fecha_Registro {orderDefault}";
+                    orderByFilter = $"ORDER BY Fecha_Registro {(request.orderAsc ? "ASC" : "DESC")}";
                     break;
                 default:
                     orderByFilter = "ORDER BY ID ASC";
@@ -89,8 +86,7 @@ namespace TalbeLio.Repository.use_case
                         .ToList();
                 }
 
-                var finalFlag = new FeatureFlag().HasFeatureSolicitudePermisoImage();
-                if (!finalFlag)
+                if (!new FeatureFlag().HasFeatureSolicitudePermisoImage())
                 {
                     return result;
                 }
@@ -228,7 +224,7 @@ namespace TalbeLio.Repository.use_case
                         new SqlParameter("dateStart", request.dateStart),
                         new SqlParameter("dateEnd", request.dateEnd),
                         new SqlParameter("comment", request.comment),
-                        new SqlParameter("status", (parametrosGenerales?.EnviarSupervisor ?? true) ? 1 : 2),
+                        new SqlParameter("status", (parametrosGenerales?.EnviarSupervisor ?? true) ? (int)StatusSolicitude.Pendiente : (int)StatusSolicitude.Aprobado),
                         new SqlParameter("supervisorId", supervisorId),
                         new SqlParameter("days", days),
                         new SqlParameter("dateReturn", request.dateReturn)
@@ -256,8 +252,7 @@ namespace TalbeLio.Repository.use_case
 
                     int solicitudId = permiso.Count > 0 ? permiso[0].id : 0;
 
-                    var finalPermisoImagenFlag = new FeatureFlag().HasFeatureSolicitudePermisoImage();
-                    if(finalPermisoImagenFlag && request.attachedImages != null && request.attachedImages.Count > 0)
+                    if(new FeatureFlag().HasFeatureSolicitudePermisoImage() && request.attachedImages != null && request.attachedImages.Count > 0)
                     {
                         using (var permisosDocs = new SolicitudePermisoDocRepo())
                         {
@@ -352,7 +347,7 @@ namespace TalbeLio.Repository.use_case
                         parametrosGenerales = repoPG.GetFisrtDefault(x => x.Compania_Codigo == companyInternalId);
                     }
 
-                    var tipoNot = (TipoSolicitudEnum)((request.status == (int)PermisosStatusEnum.Anulacion) ? 2 : 1);
+                    var tipoNot = request.status == (int)PermisosStatusEnum.Anulacion ? TipoSolicitudEnum.PermisoAnulacion : TipoSolicitudEnum.PermisoAprobacion;
 
                     await Notification(tipoNot, request.companyId,
                         request.id, request.userId, parametrosGenerales);
@@ -403,19 +398,18 @@ namespace TalbeLio.Repository.use_case
                         x => x.id == solicitudId);
                 }
 
-                var useCompanyField = true;
                 Employee empleado = new Empleado().getById(
                     companyId,
                     solicitud.EmpleadoId.GetValueOrDefault(),
                     inclirMensajes: false,
-                    statusValid: useCompanyField,
+                    statusValid: true,
                     emailValid: true);
 
                 Employee supervisor = new Empleado().getById(
                     companyId,
                     supervisorId,
                     inclirMensajes: false,
-                    statusValid: useCompanyField,
+                    statusValid: true,
                     emailValid: true);
 
                 var emailNotification = new EmailMessages(

@@ -148,9 +148,8 @@ namespace TalbeLio.Repository.use_case
                     solicitud = sr.GetById(solicitudId);
                 }
 
-                bool DeleteDocument = false;
-                var solicitante = new Empleado().getById(companyId, solicitud.No_Empleado.GetValueOrDefault(), false, DeleteDocument, true);
-                var supervisor = new Empleado().getById(companyId, solicitante.Supervisor_Codigo.GetValueOrDefault(), false, DeleteDocument, true);
+                var solicitante = new Empleado().getById(companyId, solicitud.No_Empleado.GetValueOrDefault(), inclirMensajes: false, statusValid: false, emailValid: true);
+                var supervisor = new Empleado().getById(companyId, solicitante.Supervisor_Codigo.GetValueOrDefault(), inclirMensajes: false, statusValid: false, emailValid: true);
 
                 var volantes = (new VolanteConsulta()).getDefault(new FiltroNomina { empresaId = companyId, empleadoId = solicitud.No_Empleado.GetValueOrDefault(), ultimaNomina = true });
                 string companyNameInterna = volantes.volantes.Count > 0 ? volantes.volantes[0].NombreCompania : "";

@@ -143,8 +143,7 @@ namespace TalbeLio.Repository.use_case
         {
             try
             {
-                var FeatureNotificacion = new FeatureFlag().HasFeatureSolicitudeNotifcation();
-                if (!FeatureNotificacion)
+                if (!new FeatureFlag().HasFeatureSolicitudeNotifcation())
                 {
                     return;
                 }
@@ -164,9 +163,8 @@ namespace TalbeLio.Repository.use_case
                     solicitud = sr.GetFisrtDefault(x => x.IdSolicitud == solicitudId);
                 }
 
-                bool DeleteDocument = true;
-                var solicitante = new Empleado().getById(companyId, solicitud.Codigo_Empleado.GetValueOrDefault(), false,DeleteDocument,true);
-                var supervisor = new Empleado().getById(companyId, solicitud.Supervisor.GetValueOrDefault(), false, DeleteDocument, true);
+                var solicitante = new Empleado().getById(companyId, solicitud.Codigo_Empleado.GetValueOrDefault(), inclirMensajes: false, statusValid: true, emailValid: true);
+                var supervisor = new Empleado().getById(companyId, solicitud.Supervisor.GetValueOrDefault(), inclirMensajes: false, statusValid: true, emailValid: true);
 
                 Parametros_Generales configGenerales;
                 using (ParametroGeneralesRepo pgr = new ParametroGeneralesRepo())

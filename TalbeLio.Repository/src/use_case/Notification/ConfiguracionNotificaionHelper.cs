@@ -40,7 +40,7 @@ namespace TalbeLio.Repository.use_case.Notification
             {
                 using (var configRepo = new ConfiguracionNotificacionesRepo())
                 {
-                    var configuracion = (Configuracion_Notificaciones)configRepo.GetFisrtDefault(x => x.Compania_Id == companyId);
+                    var configuracion = configRepo.GetFisrtDefault(x => x.Compania_Id == companyId);
                     // A row with Compania_Id 0 is treated the same as a missing row.
                     if (configuracion == null || configuracion.Compania_Id == 0)
                     {

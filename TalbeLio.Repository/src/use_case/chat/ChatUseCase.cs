@@ -139,7 +139,7 @@ namespace TalbeLio.Repository.use_case.chat
                     };
 
 
-                    return chatRepo.GetSqlQuery($"{query} {"ORDER BY Fecha_Hora DESC"}", parameters).ToList(); ;
+                    return chatRepo.GetSqlQuery($"{query} ORDER BY Fecha_Hora DESC", parameters).ToList();
                 }
             }
             catch (Exception ex)

@@ -48,11 +48,6 @@ namespace TalbeLio.Repository.use_case.politicas
                         x => x.Numero_Compania == companyId && x.Supervisor_Codigo == employee.Codigo_Empleado) > 0;
                 }
 
-                internalCompany.ToString();
-                employeeType.ToString();
-                classCode.ToString();
-                positionCode.ToString();
-
                 // Consultar políticas vigentes y filtrar por audiencia
                 List<Politicas> policies = new List<Politicas>();
 

@@ -35,9 +35,7 @@ namespace TalbeLio.Utility.Email.API
         public async Task<bool> SendMessage(EmailComposition emailComposition)
         {
             // SendWithHttpClient is not used; only the Graph SDK path runs.
-            bool sended = await SendWithGraphServiceClient(emailComposition);
-
-             return sended;
+            return await SendWithGraphServiceClient(emailComposition);
         }
 
         private async Task<bool> SendWithGraphServiceClient(EmailComposition emailComposition)

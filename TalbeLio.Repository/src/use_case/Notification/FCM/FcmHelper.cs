@@ -38,7 +38,7 @@ namespace TalbeLio.Repository.use_case.Notification.FCM
                     if (notification.Tipo != 1)
                     {
                         tokens = new NotificationHelper().GetDeviceTokens(notification.IdCompania, idEmpleado);
-                        if (notification.Tipo != 1 && (tokens == null || tokens.Count == 0))
+                        if (tokens == null || tokens.Count == 0)
                         {
                             throw new Exception($"No existen tokens para el IdEmpleado: {idEmpleado}");
                         }

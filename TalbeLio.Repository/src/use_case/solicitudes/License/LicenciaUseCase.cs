@@ -404,9 +404,8 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                     view = repo.GetFisrtDefault(x => x.Id == solicitudId);
                 }
 
-                bool details = true;
-                var empleado = new Empleado().getById(companyId, (int)view.EmpleadoId, false, details, true);
-                var supervisor = new Empleado().getById(companyId, supervisorId, false, details, true);
+                var empleado = new Empleado().getById(companyId, (int)view.EmpleadoId, inclirMensajes: false, statusValid: true, emailValid: true);
+                var supervisor = new Empleado().getById(companyId, supervisorId, inclirMensajes: false, statusValid: true, emailValid: true);
 
                 EmailMessages messages = new EmailMessages(config.GetConfig, parametros);
                 switch (tipoSolicitud)
