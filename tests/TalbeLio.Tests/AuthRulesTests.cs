@@ -6,7 +6,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Job 2: the answers of EmpleadoAuth.Auth, and the device session it keeps.
+    /// The answers of EmpleadoAuth.Auth, and the device session it keeps.
     /// </summary>
     public class AuthRulesTests
     {

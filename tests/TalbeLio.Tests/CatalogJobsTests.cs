@@ -7,7 +7,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Jobs 10 to 16: policies, position description, reasons, leave and request types, videos.
+    /// Policies, position description, reasons, leave and request types, videos.
     /// </summary>
     public class CatalogJobsTests : IDisposable
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Jobs 3, 4, 8 and 9: the signed-in employee's profile, feature flags, push token and pay stubs.
+    /// The signed-in employee's profile, feature flags, push token and pay stubs.
     /// </summary>
     public class EmployeeJobsTests : IDisposable
     {

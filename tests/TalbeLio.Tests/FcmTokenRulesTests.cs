@@ -5,7 +5,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Job 8: NotificationHelper.SaveToken keeps one row per device and purges stale tokens.
+    /// NotificationHelper.SaveToken keeps one row per device and purges stale tokens.
     /// </summary>
     public class FcmTokenRulesTests
     {

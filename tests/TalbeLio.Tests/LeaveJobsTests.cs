@@ -7,7 +7,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Jobs 24 to 27: leaves listed, their files, requested and decided, with notifications off.
+    /// Leaves listed, their files, requested and decided, with notifications off.
     /// </summary>
     public class LeaveJobsTests
     {

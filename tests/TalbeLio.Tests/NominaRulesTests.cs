@@ -6,7 +6,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Job 9: which pay stubs VolanteConsulta gives back, and why it gives none.
+    /// Which pay stubs VolanteConsulta gives back, and why it gives none.
     /// </summary>
     public class NominaRulesTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Job 19: another request filed with an image, with notifications off.
+    /// Another request filed with an image, with notifications off.
     /// </summary>
     public class OtherRequestJobsTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Jobs 20 to 23: permits listed, their files, requested and decided, with notifications off.
+    /// Permits listed, their files, requested and decided, with notifications off.
     /// </summary>
     public class PermitJobsTests
     {

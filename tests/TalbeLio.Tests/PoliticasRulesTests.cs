@@ -5,7 +5,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Job 10: which active policies PoliticasUseCase.GetAll lets an employee see.
+    /// Which active policies PoliticasUseCase.GetAll lets an employee see.
     /// </summary>
     public class PoliticasRulesTests
     {

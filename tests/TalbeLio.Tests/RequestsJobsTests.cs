@@ -7,7 +7,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Jobs 17 and 18: an employee's other requests and the files of one of them.
+    /// An employee's other requests and the files of one of them.
     /// </summary>
     public class RequestsJobsTests : IDisposable
     {

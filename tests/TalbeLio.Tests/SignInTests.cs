@@ -7,7 +7,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Jobs 1 and 2: the status and the sign-in at POST /token.
+    /// The status and the sign-in at POST /token.
     /// </summary>
     public class SignInTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Jobs 22 and 26: a permit or leave whose dates clash with one not cancelled (Estatus 5) is refused.
+    /// A permit or leave whose dates clash with one not cancelled (Estatus 5) is refused.
     /// </summary>
     public class SolicitudesRulesTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Jobs 5, 6 and 7: active survey forms, saving answers and reading an employee's answers.
+    /// Active survey forms, saving answers and reading an employee's answers.
     /// </summary>
     public class SurveyJobsTests : IDisposable
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace TalbeLio.Tests
 {
     /// <summary>
-    /// Jobs 28 and 29: the vacations a supervisor has to decide, and the decision, with notifications off.
+    /// The vacations a supervisor has to decide, and the decision, with notifications off.
     /// </summary>
     public class VacationJobsTests
     {

@@ -31,11 +31,11 @@ namespace TalbeLio.Repository.Repo
             try 
             {
                 Empleado_Session session = null;
-                using (var hu = new EmpleadoSessionRepo()) 
+                using (var repo = new EmpleadoSessionRepo()) 
                 {
                     // Only the first matching session is used, so an employee with several
                     // sessions gets tokens for one device only.
-                    session = hu.GetFisrtDefault(x => x.CompanyId == IdCompania && x.EmpleadoId == IdEmpleado);
+                    session = repo.GetFisrtDefault(x => x.CompanyId == IdCompania && x.EmpleadoId == IdEmpleado);
                 }
                 // A blank DeviceUID would match no useful token row, so it is treated like a
                 // missing session.
@@ -43,11 +43,11 @@ namespace TalbeLio.Repository.Repo
                 { 
                     return new List<string>(); 
                 }
-                using (var hu = new FcmTokenRepo())
+                using (var repo = new FcmTokenRepo())
                 {
                     // The cast assumes Get returns a List; any other collection type throws
                     // InvalidCastException, which is wrapped as DomainException.
-                    List<Fcm_Token> items = (List<Fcm_Token>)hu.Get(x => x.IdCompania == IdCompania && x.IdEmpleado == IdEmpleado && x.DeviceUID == session.DeviceUID);
+                    List<Fcm_Token> items = (List<Fcm_Token>)repo.Get(x => x.IdCompania == IdCompania && x.IdEmpleado == IdEmpleado && x.DeviceUID == session.DeviceUID);
                     List<string> tokens = new List<string>();
                     items.ForEach(item => { tokens.Add(item.Token); });
                     return tokens;
@@ -68,9 +68,9 @@ namespace TalbeLio.Repository.Repo
         {
             try
             {
-                using (var hu = new FcmTokenRepo())
+                using (var repo = new FcmTokenRepo())
                 {
-                    List<Fcm_Token> items = (List<Fcm_Token>)hu.Get(x => x.IdCompania == IdCompania && x.IdEmpleado == IdEmpleado && x.Token == Token);
+                    List<Fcm_Token> items = (List<Fcm_Token>)repo.Get(x => x.IdCompania == IdCompania && x.IdEmpleado == IdEmpleado && x.Token == Token);
                     if (items == null) { return false; }
                     return items.Count > 0;
                 }
@@ -93,13 +93,13 @@ namespace TalbeLio.Repository.Repo
             if (token.Equals("")) { throw new Exception("Debe especificar el token del dispositivo"); }
             try
             {
-                using (var hu = new FcmTokenRepo()) {
+                using (var repo = new FcmTokenRepo()) {
 
                     // Purges tokens for all employees untouched for more than 60 days, e.g. a
                     // token last saved 61 days ago is deleted on the next save.
-                    hu.ExecuteSqlQuery("DELETE FROM Fcm_Token WHERE DATEDIFF(day, TimeStamp, GETDATE()) > 60  ", new List<System.Data.SqlClient.SqlParameter>());
+                    repo.ExecuteSqlQuery("DELETE FROM Fcm_Token WHERE DATEDIFF(day, TimeStamp, GETDATE()) > 60  ", new List<System.Data.SqlClient.SqlParameter>());
 
-                    Fcm_Token item = hu.GetFisrtDefault(x => x.DeviceUID == deviceId);
+                    Fcm_Token item = repo.GetFisrtDefault(x => x.DeviceUID == deviceId);
                     // Id 0 is treated as an unsaved row, so the token is inserted instead.
                     if (item != null && item.Id != 0)
                     {
@@ -108,9 +108,9 @@ namespace TalbeLio.Repository.Repo
                         item.Token = token;
                         // Refreshing TimeStamp keeps an active device out of the 60-day purge.
                         item.TimeStamp = DateTime.Now;
-                        return hu.Update(item);
+                        return repo.Update(item);
                     }
-                    return hu.Save(new Fcm_Token()
+                    return repo.Save(new Fcm_Token()
                     {
                         IdCompania = IdCompania,
                         IdEmpleado = IdEmpleado,

@@ -19,9 +19,9 @@ namespace TalbeLio.Repository.Repo
             if (IdCompania <= 0) { throw new Exception("Debe especificar el ID de empresa"); }
             try
             {
-                using (var hu = new SessionLogRepo())
+                using (var repo = new SessionLogRepo())
                 {
-                    return (List<Session_Log>)hu.Get(x => x.IdCompania == IdCompania);
+                    return (List<Session_Log>)repo.Get(x => x.IdCompania == IdCompania);
                 }
             }
             catch (Exception ex)
@@ -41,7 +41,7 @@ namespace TalbeLio.Repository.Repo
             if (IdEmpleado <= 0) { throw new Exception("Debe especificar el ID del empleado"); }
             try
             {
-                using (var hu = new SessionLogRepo())
+                using (var repo = new SessionLogRepo())
                 {
                     Session_Log item = new Session_Log()
                     {
@@ -51,7 +51,7 @@ namespace TalbeLio.Repository.Repo
                         Fecha = DateTime.Now
                     };
 
-                    return hu.Save(item);
+                    return repo.Save(item);
                 }
             }
             catch (Exception ex)

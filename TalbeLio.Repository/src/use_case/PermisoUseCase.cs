@@ -26,7 +26,7 @@ namespace TalbeLio.Repository.use_case
                 throw new Exception("Debe especificar un rango de fecha");
             }
 
-            string velParamFilter;
+            string userColumn;
             string orderByFilter,
                 sqlQuery;
             switch ((request.sort == null ? "ID" : request.sort.ToUpper()))
@@ -53,7 +53,7 @@ namespace TalbeLio.Repository.use_case
                 {
                     throw new Exception("Debe especificar el ID Supervisor");
                 }
-                velParamFilter = "AprobacionPendiente";
+                userColumn = "AprobacionPendiente";
             }
             else
             {
@@ -61,10 +61,10 @@ namespace TalbeLio.Repository.use_case
                 {
                     throw new Exception("Debe especificar el ID Empleado");
                 }
-                velParamFilter = "EmpleadoId";
+                userColumn = "EmpleadoId";
             }
 
-            var whereFilter = $"WHERE {velParamFilter} = @userId AND Estatus = @status " +
+            var whereFilter = $"WHERE {userColumn} = @userId AND Estatus = @status " +
                 "AND CAST(Fecha_Registro as date) BETWEEN @dateStart AND @dateEnd";
 
             try
@@ -392,9 +392,9 @@ namespace TalbeLio.Repository.use_case
                 NotificationRequest request = null;
 
                 PermisosView solicitud;
-                using (var reposi = new PermisosRepository())
+                using (var repo = new PermisosRepository())
                 {
-                    solicitud = reposi.GetFisrtDefault(
+                    solicitud = repo.GetFisrtDefault(
                         x => x.id == solicitudId);
                 }
 

@@ -35,7 +35,7 @@ namespace TalbeLio.Repository.use_case.Notification
                     .CreateScoped("https://www.googleapis.com/auth/firebase.messaging");
             }
 
-            // 🔹 Thread-safe cache
+            // Thread-safe cache
             lock (lockObj)
             {
                 // The cached token is reused until 2 minutes before its recorded expiry, which is

@@ -46,15 +46,15 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                     break;
             }
 
-            string viewSchema = "SELECT * FROM LicenciaView";
-            string userSchema;
+            string sqlQuery = "SELECT * FROM LicenciaView";
+            string userColumn;
             if (request.SupervisorFind)
             {
                 if (request.UserId <= 0)
                 {
                     throw new Exception("Debe especificar el ID Supervisor");
                 }
-                userSchema = "AprobacionPendiente";
+                userColumn = "AprobacionPendiente";
             }
             else
             {
@@ -62,17 +62,17 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                 {
                     throw new Exception("Debe especificar el ID Empleado");
                 }
-                userSchema = "EmpleadoId";
+                userColumn = "EmpleadoId";
             }
 
-            string weekSchema = "WHERE " + userSchema + " = @userId AND Estatus = @status AND CAST(Fecha_Registro as date) BETWEEN @dateStart AND @dateEnd";
+            string whereFilter = "WHERE " + userColumn + " = @userId AND Estatus = @status AND CAST(Fecha_Registro as date) BETWEEN @dateStart AND @dateEnd";
 
             try
             {
                 List<SolicitudeLicenciaResponse> result = new List<SolicitudeLicenciaResponse>();
                 using (var repo = new LicenciaRepository())
                 {
-                    string sql = string.Format("{0} {1} {2}", viewSchema, weekSchema, orderRequest);
+                    string sql = string.Format("{0} {1} {2}", sqlQuery, whereFilter, orderRequest);
                     var parameters = new List<SqlParameter>
                     {
                         new SqlParameter("userId", request.UserId),
@@ -206,10 +206,10 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                     throw new Exception("El empleado no tiene supervisor asignado");
                 }
 
-                Parametros_Generales parameters;
+                Parametros_Generales parametros;
                 using (var repo = new ParametroGeneralesRepo())
                 {
-                    parameters = repo.GetFisrtDefault(x => x.Compania_Codigo == companyInternalId);
+                    parametros = repo.GetFisrtDefault(x => x.Compania_Codigo == companyInternalId);
                 }
 
                 using (var repo = new LicenciaRepository())
@@ -219,26 +219,26 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                     Fecha_Reingreso, Fecha_Registro, Disfrute_sueldo, Codigo_tipo_Licencia, Origen) 
                     VALUES ( @employeeId, @motivoId, @dateStart, @dateEnd, @comment, 0, '1900-01-01 08:00:00.000', 
                     '1900-01-01 17:00:00.000', @status, @supervisorId, @dateReturn, GETDATE(), 1, @tipoLicencia, 'APP')";
-                    var parameters1 = new List<SqlParameter>
+                    var parameters = new List<SqlParameter>
                 {
                     new SqlParameter("employeeId", request.EmployeeId),
                     new SqlParameter("motivoId", request.MotivoId),
                     new SqlParameter("dateStart", request.DateStart),
                     new SqlParameter("dateEnd", request.DateEnd),
                     new SqlParameter("comment", request.Comment),
-                    new SqlParameter("status", ((parameters?.EnviarSupervisor ?? true) ? (int)StatusSolicitude.Pendiente : (int)StatusSolicitude.Aprobado)),
+                    new SqlParameter("status", ((parametros?.EnviarSupervisor ?? true) ? (int)StatusSolicitude.Pendiente : (int)StatusSolicitude.Aprobado)),
                     new SqlParameter("supervisorId", supervisorId),
                         new SqlParameter("dateReturn", request.DateReturn),
                         new SqlParameter("tipoLicencia", request.TipoId),
                 };
-                    bool updateResult = repo.ExecuteSqlQuery(sql, parameters1) > 0;
+                    bool updateResult = repo.ExecuteSqlQuery(sql, parameters) > 0;
 
                     if (!updateResult)
                     {
                         return false;
                     }
 
-                    List<LicenciaView> solicitudeRequestId = repo
+                    List<LicenciaView> licencia = repo
                         .GetSqlQuery(@"SELECT TOP 1 * from LicenciaView WHERE EmpleadoId = @employeeId 
                                AND Estatus = @status AND MotivoId = @motivoId AND TipoId = @tipo 
                                AND AprobacionPendiente = @supervisorId ORDER BY Fecha_Registro DESC",
@@ -248,15 +248,15 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                                     new SqlParameter("motivoId", request.MotivoId),
                                     new SqlParameter("supervisorId", supervisorId),
                                     new SqlParameter("tipo", request.TipoId),
-                                    new SqlParameter("status", ((parameters?.EnviarSupervisor ?? true) ? (int)StatusSolicitude.Pendiente : (int)StatusSolicitude.Aprobado)),
+                                    new SqlParameter("status", ((parametros?.EnviarSupervisor ?? true) ? (int)StatusSolicitude.Pendiente : (int)StatusSolicitude.Aprobado)),
                                 }).ToList();
 
-                    if (solicitudeRequestId is null)
+                    if (licencia is null)
                     {
                         return updateResult;
                     }
 
-                    int solicitudeId = solicitudeRequestId.Count > 0 ? solicitudeRequestId[0].Id : 0;
+                    int solicitudeId = licencia.Count > 0 ? licencia[0].Id : 0;
 
                     if (new FeatureFlag().HasFeatureSolicitudeLicenciaImage() && request.AttachedImages != null && request.AttachedImages.Count > 0)
                     {
@@ -278,7 +278,7 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
                         }
                     }
 
-                    await this.Notification(TipoSolicitudEnum.LicenciaSolicitud, request.CompanyId, solicitudeId, supervisorId, parameters);
+                    await this.Notification(TipoSolicitudEnum.LicenciaSolicitud, request.CompanyId, solicitudeId, supervisorId, parametros);
 
                     return updateResult;
                 }
@@ -344,17 +344,17 @@ namespace TalbeLio.Repository.use_case.Solicitudes.License
 
 
                     int companyInternalId = 0;
-                    using (var repo2 = new EmpleadoRepo())
+                    using (var empleadoRepo = new EmpleadoRepo())
                     {
-                        var user = repo2.GetFisrtDefault(x => x.Numero_Compania == request.CompanyId && x.Codigo_Empleado == request.UserId);
+                        var user = empleadoRepo.GetFisrtDefault(x => x.Numero_Compania == request.CompanyId && x.Codigo_Empleado == request.UserId);
 
                         companyInternalId = user.Compania_Interna.GetValueOrDefault();
                     }
 
                     Parametros_Generales parametros;
-                    using (var repo3 = new ParametroGeneralesRepo())
+                    using (var parametrosRepo = new ParametroGeneralesRepo())
                     {
-                        parametros = repo3.GetFisrtDefault(x => x.Compania_Codigo == companyInternalId);
+                        parametros = parametrosRepo.GetFisrtDefault(x => x.Compania_Codigo == companyInternalId);
                     }
 
 

@@ -400,8 +400,8 @@ namespace TalbeLio.Repository.use_case.solicitudes.notificaciones
 
             // Mesanje
             var gender = solicitante.Sexo == 1 ? "Sr." : "Sra.";
-            string[] supervisor_empleado_nombre = solicitante.Empleado_Nombre.Split(new[] { "-" }, StringSplitOptions.None);
-            string nombreSupervisor = supervisor_empleado_nombre.Length > 1 ? supervisor_empleado_nombre[1].TrimStart() : supervisor_empleado_nombre[0];
+            string[] solicitante_empleado_nombre = solicitante.Empleado_Nombre.Split(new[] { "-" }, StringSplitOptions.None);
+            string nombreSolicitante = solicitante_empleado_nombre.Length > 1 ? solicitante_empleado_nombre[1].TrimStart() : solicitante_empleado_nombre[0];
 
             string of = "Solicitudes Varias {0}: {1} ({2})";
             // Id_Solicitud is the id field of SolicitudesResponse. The subject has the same shape
@@ -414,7 +414,7 @@ namespace TalbeLio.Repository.use_case.solicitudes.notificaciones
 
             // StringBuilder 
             StringBuilder body = new StringBuilder()
-                .AppendFormat("La siguiente solicitud varia ha sido solicitada por el {0} {1} en fecha {2}", gender, nombreSupervisor, fecha)
+                .AppendFormat("La siguiente solicitud varia ha sido solicitada por el {0} {1} en fecha {2}", gender, nombreSolicitante, fecha)
                 .AppendFormat(Environment.NewLine)
                 .AppendFormat(Environment.NewLine)
                 .AppendLine("Número Solicitud:")

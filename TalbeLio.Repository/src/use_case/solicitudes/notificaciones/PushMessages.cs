@@ -27,8 +27,8 @@ namespace TalbeLio.Repository.use_case.solicitudes.notificaciones
             // EnviarSupervisor is off.
             if (parametros.Compania_Codigo == 0) ids.Add(supervisor.Codigo_Empleado);
             if (parametros.EnviarRemitente) ids.Add(empleado.Codigo_Empleado);
-            // If line 538 already added the supervisor, this adds the same code a second time, so
-            // ids can hold duplicates.
+            // If the first check already added the supervisor, this adds the same code a second
+            // time, so ids can hold duplicates.
             if (parametros.Supervisor_Aprueba_Permisos && parametros.EnviarSupervisor) ids.Add(supervisor.Codigo_Empleado);
 
             // The list may be empty when Compania_Codigo is not 0 and both flags are off. The
@@ -141,7 +141,7 @@ namespace TalbeLio.Repository.use_case.solicitudes.notificaciones
         {
             var ids = new List<long>();
 
-            // Compania_Codigo 0 forces the supervisor in, and line 629 may add the same code
+            // Compania_Codigo 0 forces the supervisor in, and the last check may add the same code
             // again.
             if (parametros.Compania_Codigo == 0) ids.Add(supervisor.Codigo_Empleado);
             if (parametros.EnviarRemitente) ids.Add(empleado.Codigo_Empleado);
