@@ -76,7 +76,7 @@ namespace TalbeLio.Repository.use_case
                 throw new Exception("Debe especificar el estatus");
             }
 
-            if (request.status == 5) // 5 es Anulado
+            if (request.status == (int)StatusSolicitude.Rechazado)
             {
                 if (request.reasonToCancel == null || request.reasonToCancel.Equals(""))
                 {
@@ -101,7 +101,7 @@ namespace TalbeLio.Repository.use_case
                     };
 
                     string sqlQueryUpdate = "";
-                    if (request.status == 5)
+                    if (request.status == (int)StatusSolicitude.Rechazado)
                     {
                         sqlParameters.Add(new SqlParameter("reason", request.reasonToCancel));
                         sqlQueryUpdate = @"UPDATE wSolicitud_Vacaciones 
@@ -127,7 +127,7 @@ namespace TalbeLio.Repository.use_case
                         return false;
                     }
 
-                    await Notification(request.status == 5 ? TipoSolicitudEnum.VacacionesAnulacion : TipoSolicitudEnum.VacacionesAprobacion, request.companyId, request.id);
+                    await Notification(request.status == (int)StatusSolicitude.Rechazado ? TipoSolicitudEnum.VacacionesAnulacion : TipoSolicitudEnum.VacacionesAprobacion, request.companyId, request.id);
 
                     return isSuccess;
                 }
