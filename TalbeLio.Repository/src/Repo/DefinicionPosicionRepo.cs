@@ -1,7 +1,6 @@
 using TalbeLio.Domain.Entity;
 using TalbeLio.Repository.Repo.domain;
 using TalbeLio.Utility.UnitWork;
-using System.Data.Entity;
 using System.Linq.Expressions;
 
 namespace TalbeLio.Repository.Repo

@@ -1,4 +1,3 @@
-using System.Data.Entity;
 using System.Linq.Expressions;
 using TalbeLio.Domain.Entity;
 using TalbeLio.Utility.UnitWork;

@@ -1,6 +1,5 @@
 using TalbeLio.Domain.Entity;
 using TalbeLio.Utility.UnitWork;
-using System.Data.Entity;
 using System.Linq.Expressions;
 
 namespace TalbeLio.Repository.Repo

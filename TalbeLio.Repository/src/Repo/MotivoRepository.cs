@@ -1,4 +1,3 @@
-using System.Data.Entity;
 using TalbeLio.Domain.Entity;
 using TalbeLio.Utility.UnitWork;
 
